@@ -232,7 +232,7 @@ public static class LevelScene
             string droneState = !droneMovement.enabled ? "destroyed" : droneAnimator.GetBool("Attack") ? "attack" : "idle";
             return $"player={player.transform.position} yaw={Math.Atan2(forward.x, forward.z) * 180 / Math.PI:F0} pitch={look.xRotation:F0} move={motion} "
                 + $"wallrun={On(wallRun.isWallRunning)} tilt={wallRun.wallRunCameraTilt:F1} riding={On(player.transform.parent == platform.transform)} "
-                + $"attack={On(actions.isAttacking)} dash={On(actions.isDashing)} enemies=\"{enemyCount.textValue.text}\" spider={spider.transform.position}{(spiderBrain.enabled ? "" : " dead")} drone={droneState} "
+                + $"attack={On(actions.isAttacking)} dash={On(actions.isDashing)} enemies=\"{enemyCount.textValue.text}\" spider={spider.transform.position}{(spiderBrain.enabled ? "" : " slain")} drone={droneState} "
                 + $"eagle={On(eagle.EagleVisionIsActive)} {eagle.eagleVisionTimer:F1} lowpass={Scenes.Mixer("MusicLowpass")} pause={On(actions.menuIsOpen)} dead={On(deathUI.activeSelf)} victory={On(victory.activeSelf)} "
                 + $"sensitivity={look.sensibility} invertY={On(look.inverseY)} fullscreen={On(Screen.fullScreen)} screen={Screen.width}x{Screen.height}";
         };

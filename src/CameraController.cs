@@ -15,13 +15,14 @@ public class CameraController : MonoBehaviour
     [SerializeField]
     private PlayerMovement playerMovement;
     /// <summary>
-    /// Never assigned, so it stays 0 and bobbing swings around local Y zero.
+    /// The camera's resting local Y, read once in Awake; bobbing swings around it.
     /// </summary>
     private float defaultPosY;
     private float timer;
 
     void Awake()
     {
+        defaultPosY = transform.localPosition.y;
     }
 
     void Update()

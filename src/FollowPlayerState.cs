@@ -4,9 +4,9 @@ public class FollowPlayerState : AIState
 {
     public override void Move()
     {
-        // The look vector is negated, so the direction is the reverse of target minus self and it
-        // is not normalised, so speed grows with distance.
-        stateMachine.spiderMovement.Movement(-stateMachine.GetLookTarget);
+        // The look vector is target minus self, toward the target. It is not normalised, so speed
+        // grows with distance.
+        stateMachine.spiderMovement.Movement(stateMachine.GetLookTarget);
     }
 
     public override AIState nextState()

@@ -7,8 +7,8 @@ using UnityEngine.Rendering;
 using UnityEngine.Audio;
 
 /// <summary>
-/// Reads attack, dash and pause input each frame. Attack and dash are skipped while the menu is
-/// open, but the slow-time update and the menu toggle still run.
+/// Reads attack, dash and pause input each frame. Attack, dash and the slow-time update are skipped
+/// while the menu is open, so the menu's time scale holds; the menu toggle still runs.
 /// </summary>
 public class PlayerActions : MonoBehaviour
 {
@@ -92,11 +92,12 @@ public class PlayerActions : MonoBehaviour
         {
             SimpleAttack();
             Dash();
+
+            // While the menu is closed, Time.timeScale is set each frame to 0.5 or 1, depending on
+            // isSlowTime.
+            SlowTimeController();
         }
 
-        // This runs every frame, menu open or not, so Time.timeScale is set each frame to 0.5 or
-        // 1, depending on isSlowTime.
-        SlowTimeController();
         OpenMenu();
     }
 

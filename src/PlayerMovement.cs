@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.Audio;
 
 /// <summary>
-/// Each frame runs horizontal input, then gravity and the fog check, then jump. velocity.x and
-/// velocity.z hold raw axis input, and velocity.y holds vertical speed.
+/// Each frame runs horizontal input, then gravity and the fog check, then jump, then crouch.
+/// velocity.x and velocity.z hold raw axis input, and velocity.y holds vertical speed.
 /// </summary>
 public class PlayerMovement : MonoBehaviour
 {
@@ -58,6 +58,7 @@ public class PlayerMovement : MonoBehaviour
         Movement();
         Gravity();
         Jump();
+        Crouch();
 
         Debug.Log(Input.anyKey);
     }
