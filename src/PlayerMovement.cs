@@ -143,7 +143,9 @@ public class PlayerMovement : MonoBehaviour
         }
 
         velocity.y += gravity * Time.deltaTime;
-        characterController.Move(velocity * Time.deltaTime);
+        // Only the vertical speed: velocity.x and velocity.z hold axis input, which Movement has
+        // already applied.
+        characterController.Move(Vector3.up * velocity.y * Time.deltaTime);
 
         if (isInFog)
         {

@@ -16,7 +16,7 @@ public class EnemyTests
         Assert.False(drone.droneAnimator.GetBool("Attack"));
         Assert.False(drone.shotParticle.isPlaying);
 
-        Program.Step("25 Vertical=1");
+        Program.Step("30 Vertical=1");
         Assert.True(drone.droneAnimator.GetBool("Attack"));
         Assert.True(drone.shotAudio.isPlaying);
         Assert.True(LevelScene.deathUI.activeSelf);
