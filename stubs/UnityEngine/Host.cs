@@ -47,6 +47,7 @@ namespace UnityEngine
             Each("FixedUpdate");
             Physics.Step();
             Each("Update");
+            // A wait is over within a hair of its time, as float frame steps can fall just short.
             foreach (Coroutine coroutine in coroutines.ToList())
             {
                 if (coroutine.frame < frameCount && Time.time + 1e-4f >= coroutine.resumeTime && coroutine.owner.gameObject.activeInHierarchy)

@@ -7,12 +7,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
 
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public abstract Bounds bounds { get; }
     }
 
     public class BoxCollider : Collider
