@@ -41,16 +41,15 @@ public class BodyPosition : MonoBehaviour
         }
 
         // Both sides add the same Y, so this is true whenever the current gap is smaller than the
-        // starting gap; the body is then raised by the full starting gap.
+        // starting gap; the body is then raised by the shortfall.
         if (body.transform.position.y + distanceBtwBodyAndGround < body.transform.position.y + startDistanceBtwBodyAndGround)
         {
-            body.transform.position = new Vector3(body.transform.position.x, body.transform.position.y + startDistanceBtwBodyAndGround, body.transform.position.z);
+            body.transform.position = new Vector3(body.transform.position.x, body.transform.position.y + startDistanceBtwBodyAndGround - distanceBtwBodyAndGround, body.transform.position.z);
         }
-        // Over a drop, the body snaps back to the start Y plus the start gap, and not to the
-        // ground it is over now.
+        // Over a drop, the body is lowered to the start gap above the ground it is over now.
         if (distanceBtwBodyAndGround > startDistanceBtwBodyAndGround)
         {
-            body.transform.position = new Vector3(body.transform.position.x, startYPosition + startDistanceBtwBodyAndGround, body.transform.position.z);
+            body.transform.position = new Vector3(body.transform.position.x, body.transform.position.y - distanceBtwBodyAndGround + startDistanceBtwBodyAndGround, body.transform.position.z);
         }
     }
 }

@@ -242,12 +242,12 @@ public class PlayerActions : MonoBehaviour
                     playerMovement.characterController.Move(transform.forward * dashPower * Time.deltaTime);
                 }
             }
-            // call the endOfTheDash function during the first 0.5s of the dash
-            if (Time.time - dashStartTime <= 0.5f)
+            // call the endOfTheDash function once the first 0.5s of the dash are over
+            if (Time.time - dashStartTime > 0.5f)
             {
-                // This runs on every frame of the first 0.5 s, and each call starts another
-                // DashCoolDown. The first one to finish, 0.5 s after the dash began, clears
-                // isDashing and restores canDash.
+                // Clearing isDashing here makes this run once, so one DashCoolDown restores
+                // canDash 0.5 s later.
+                isDashing = false;
                 OnEndDash();
             }
         }

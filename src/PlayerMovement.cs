@@ -75,9 +75,8 @@ public class PlayerMovement : MonoBehaviour
         velocity.x = x;
         velocity.z = z;
 
-        // Not normalized: full diagonal input has length about 1.41, so diagonal movement is that
-        // much faster.
-        move = transform.right * x + transform.forward * z;
+        // Clamped to length 1, so diagonal input is no faster than straight input.
+        move = Vector3.ClampMagnitude(transform.right * x + transform.forward * z, 1f);
 
         if (Input.GetButton("Sprint") && !isCrouched) // if we are pressing the run button and we are not crouched, we apply the runSpeed and player running animation
         {
@@ -108,7 +107,7 @@ public class PlayerMovement : MonoBehaviour
         // once.
         _travelledDistance += Vector3.Distance(_lastPos, _currentPos);
 
-        if (_travelledDistance >= _stepDistance)
+        if (_travelledDistance >= _randomStepDistance)
         {
             // While airborne the distance keeps adding up, so a step sound plays on the first
             // grounded or wall-running frame.
@@ -178,14 +177,19 @@ public class PlayerMovement : MonoBehaviour
 
     public void Crouch()
     {
-        if (Input.GetButton("Crouch") && isGrounded) // We crouch and apply the player position
+        // The heights are taken above the ground under groundCheck. In the air, releasing raises a
+        // crouched player by the crouch depth.
+        RaycastHit ground;
+        bool overGround = Physics.Raycast(groundCheck.position, Vector3.down, out ground, groundDistance, groundMask);
+
+        if (Input.GetButton("Crouch") && isGrounded && overGround) // We crouch and apply the player position
         {
-            transform.position = new Vector3(transform.position.x, 0.5f, transform.position.z);
+            transform.position = new Vector3(transform.position.x, ground.point.y + 0.5f, transform.position.z);
             isCrouched = true;
         }
         if (Input.GetButtonUp("Crouch"))
         {
-            transform.position = new Vector3(transform.position.x, 1.75f, transform.position.z);
+            transform.position = new Vector3(transform.position.x, overGround ? ground.point.y + 1.75f : transform.position.y + (isCrouched ? 1.75f - 0.5f : 0), transform.position.z);
             isCrouched = false;
         }
     }

@@ -90,7 +90,7 @@ public class PlayerWallRun : MonoBehaviour
     // we apply a camera tilt according to where we wall run
     private void CameraTilt()
     {
-        playerCam.rotation = Quaternion.Euler(playerCam.rotation.x, playerCam.rotation.y, player.rotation.z + wallRunCameraTilt);
+        playerCam.rotation = Quaternion.Euler(playerCam.eulerAngles.x, playerCam.eulerAngles.y, player.eulerAngles.z + wallRunCameraTilt);
 
         if (Mathf.Abs(wallRunCameraTilt) < maxWallRunCameraTilt && isWallRunning && isWallRight)
         {

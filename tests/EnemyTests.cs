@@ -77,9 +77,13 @@ public class EnemyTests
         Assert.Equal(4.5f, climbing.transform.position.x, 3);
         Assert.Equal(0.5f, legs.body.transform.position.y, 3);
 
-        Scenes.Make("Rise", new Vector3(0, 0.1f, 0), null, 8).AddComponent<BoxCollider>().size = new Vector3(2, 0.2f, 2);
+        GameObject rise = Scenes.Make("Rise", new Vector3(0, 0.1f, 0), null, 8);
+        rise.AddComponent<BoxCollider>().size = new Vector3(2, 0.2f, 2);
         Step("2");
-        Assert.Equal(1, legs.body.transform.position.y, 3);
+        Assert.Equal(0.7f, legs.body.transform.position.y, 3);
+        rise.SetActive(false);
+        Step("2");
+        Assert.Equal(0.5f, legs.body.transform.position.y, 3);
     }
     [Fact]
     public void DroneWakesWhenThePlayerComesInsideAndItsShotKillsThePlayer()

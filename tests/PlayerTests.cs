@@ -27,6 +27,7 @@ public class PlayerTests
         Assert.Equal(1.75f, Player.position.y, 3);
         Assert.True(Animator.GetBool("_walk"));
         Assert.True(movement._footStepSource.isPlaying);
+        Step("1");
         movement._footStepSource.Stop();
         Step("20");
         Assert.False(movement._footStepSource.isPlaying);
@@ -53,7 +54,7 @@ public class PlayerTests
     public void WalkingIntoTheFogRespawnsThePlayer()
     {
         Scenes.Start("Level01");
-        Step("40 Horizontal=-1 Vertical=-1");
+        Step("50 Horizontal=-1 Vertical=-1");
         Assert.True(LevelScene.deathUI.activeSelf);
         Assert.False(LevelScene.movement.enabled);
     }
@@ -79,6 +80,13 @@ public class PlayerTests
 
         Step("1");
         Assert.Equal(1.75f, Player.position.y, 3);
+
+        Scenes.Make("Step", new Vector3(-20, 0.5f, 20), null, LevelScene.Ground).AddComponent<BoxCollider>().size = new Vector3(4, 1, 4);
+        Player.position = new Vector3(-20, 2.75f, 20);
+        Step("5 Crouch");
+        Assert.Equal(1.5f, Player.position.y, 3);
+        Step("5");
+        Assert.Equal(2.75f, Player.position.y, 3);
     }
 
     [Fact]
@@ -98,6 +106,8 @@ public class PlayerTests
             highest = Math.Max(highest, camera.localPosition.y);
         }
         Assert.True(highest > 0.19f);
+        Assert.Equal(2, Yaw(camera), 3);
+        Assert.Equal(-2, Pitch(camera), 3);
     }
 
     [Fact]
@@ -269,8 +279,10 @@ public class PlayerTests
         Scenes.Start("Level01");
         Step("1");
         Step("1 Dash");
+        Assert.True(LevelScene.actions.profile.TryGet(out LensDistortion lens) && lens.active);
         Step("30");
         Assert.InRange(Player.position.z, 3.9f, 4.3f);
+        Assert.False(lens.active);
         Assert.True(LevelScene.actions.frontDashParticle.isPlaying);
         Assert.True(LevelScene.actions.dashAudio.isPlaying);
         Assert.Equal("DashCD", LevelScene.actions.UIAnimator.playedState);
@@ -301,10 +313,10 @@ public class PlayerTests
         Step("1");
         Step("1 Dash");
         dash.Stop();
-        Step("10");
+        Step("40");
         Step("1 Dash");
         Assert.False(dash.isPlaying);
-        Step("20");
+        Step("10");
         Step("1 Dash");
         Assert.True(dash.isPlaying);
     }

@@ -162,6 +162,20 @@ namespace UnityEngine
         public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
+        /// <summary>
+        /// The world rotation as the x, y and z angles that Quaternion.Euler takes, each from 0 to 360.
+        /// </summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                Vector3 f = forward, r = right, u = up;
+                return new Vector3(Degrees(Math.Asin(Mathf.Clamp(-f.y, -1, 1))), Degrees(Math.Atan2(f.x, f.z)), Degrees(Math.Atan2(r.y, u.y)));
+            }
+        }
+
+        private static float Degrees(double radians) => (float)((radians * 180 / Math.PI + 360) % 360);
+
         public void Rotate(Vector3 eulers)
         {
             localRotation = localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
