@@ -22,6 +22,7 @@ public class PlayerMovement : MonoBehaviour
 
 
     bool isGrounded;
+    RaycastHit groundHit;
     bool isInFog;
 
     public Vector3 velocity;
@@ -130,7 +131,7 @@ public class PlayerMovement : MonoBehaviour
 
     public void Gravity()
     {
-        isGrounded = Physics.Raycast(groundCheck.position, Vector3.down, groundDistance, groundMask);
+        isGrounded = Physics.Raycast(groundCheck.position, Vector3.down, out groundHit, groundDistance, groundMask);
         isInFog = Physics.Raycast(groundCheck.position, Vector3.down, groundDistance, fogMask);
 
 
@@ -177,19 +178,16 @@ public class PlayerMovement : MonoBehaviour
 
     public void Crouch()
     {
-        // The heights are taken above the ground under groundCheck. In the air, releasing raises a
-        // crouched player by the crouch depth.
-        RaycastHit ground;
-        bool overGround = Physics.Raycast(groundCheck.position, Vector3.down, out ground, groundDistance, groundMask);
-
-        if (Input.GetButton("Crouch") && isGrounded && overGround) // We crouch and apply the player position
+        // The heights are taken above the ground that Gravity found under groundCheck. In the air,
+        // releasing raises a crouched player by the crouch depth.
+        if (Input.GetButton("Crouch") && isGrounded) // We crouch and apply the player position
         {
-            transform.position = new Vector3(transform.position.x, ground.point.y + 0.5f, transform.position.z);
+            transform.position = new Vector3(transform.position.x, groundHit.point.y + 0.5f, transform.position.z);
             isCrouched = true;
         }
         if (Input.GetButtonUp("Crouch"))
         {
-            transform.position = new Vector3(transform.position.x, overGround ? ground.point.y + 1.75f : transform.position.y + (isCrouched ? 1.75f - 0.5f : 0), transform.position.z);
+            transform.position = new Vector3(transform.position.x, isGrounded ? groundHit.point.y + 1.75f : transform.position.y + (isCrouched ? 1.75f - 0.5f : 0), transform.position.z);
             isCrouched = false;
         }
     }
