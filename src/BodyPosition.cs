@@ -14,13 +14,13 @@ public class BodyPosition : MonoBehaviour
 
     private void Awake()
     {
-        RaycastHit t;
+        RaycastHit hit;
 
         // Runs in Awake, so the rest height is measured before Start records the start Y. If the
         // ray misses, it stays zero.
-        if (Physics.Raycast(body.transform.position, -transform.up, out t, Mathf.Infinity, mask))
+        if (Physics.Raycast(body.transform.position, -transform.up, out hit, Mathf.Infinity, mask))
         {
-            startDistanceBtwBodyAndGround = body.transform.position.y - t.point.y;
+            startDistanceBtwBodyAndGround = body.transform.position.y - hit.point.y;
         }
     }
 

@@ -33,58 +33,58 @@ public class SwordHit : MonoBehaviour
     public void CollisionController()
     {
         // OverlapBox takes half extents, which bounds.extents already is.
-        Collider[] collid = Physics.OverlapBox(swordCollider.bounds.center, swordCollider.bounds.extents, swordCollider.transform.rotation, layerMask); // we calculate the OverlapBox (invisible Physic box which detects everything in the layermask)
+        Collider[] colliders = Physics.OverlapBox(swordCollider.bounds.center, swordCollider.bounds.extents, swordCollider.transform.rotation, layerMask); // we calculate the OverlapBox (invisible Physic box which detects everything in the layermask)
 
         // OverlapBox returns an empty array rather than null, so isAttacking is the real gate.
-        if (collid != null && playerActions.isAttacking) // If there is collision, we play the particle effect and we increase the enemyCount which makes the advancement of the level
+        if (colliders != null && playerActions.isAttacking) // If there is collision, we play the particle effect and we increase the enemyCount which makes the advancement of the level
         {
-            for (int i = 0; i < collid.Length; i++) // for each element in the collider we check the layer and we apply different actions
+            for (int i = 0; i < colliders.Length; i++) // for each element in the collider we check the layer and we apply different actions
             {
-                if (collid[i].gameObject.layer == 3 && playerAction.isAttacking) // Target
+                if (colliders[i].gameObject.layer == 3 && playerAction.isAttacking) // Target
                 {
-                    Debug.Log(collid[i].name);
+                    Debug.Log(colliders[i].name);
                     hitSpark.Play();
                 }
-                if (collid[i].gameObject.layer == 9) // spider
+                if (colliders[i].gameObject.layer == 9) // spider
                 {
-                    collid[i].gameObject.GetComponentInChildren<ParticleSystem>().Play();
-                    collid[i].gameObject.GetComponent<AIStateMachine>().enabled = false;
-                    collid[i].gameObject.GetComponent<SpiderMovement>().enabled = false;
+                    colliders[i].gameObject.GetComponentInChildren<ParticleSystem>().Play();
+                    colliders[i].gameObject.GetComponent<AIStateMachine>().enabled = false;
+                    colliders[i].gameObject.GetComponent<SpiderMovement>().enabled = false;
                     // Renderer.material gives this renderer its own material instance, so the
                     // shader swap and fade affect only this spider.
-                    collid[i].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.shader = fade;
-                    StartCoroutine(WaitForFade(collid[i].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material));
+                    colliders[i].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.shader = fade;
+                    StartCoroutine(WaitForFade(colliders[i].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material));
                     // Disabling the collider keeps later frames from hitting this enemy again, so
                     // AddValue counts it once.
-                    collid[i].gameObject.GetComponent<Collider>().enabled = false;
+                    colliders[i].gameObject.GetComponent<Collider>().enabled = false;
                     hitSpark.Play();
                     enemyCount.AddValue();
-                    Debug.Log(collid[i].name);
+                    Debug.Log(colliders[i].name);
                     enemyDeathSound.Play();
                 }
 
-                if (collid[i].gameObject.layer == 11) // robot drone
+                if (colliders[i].gameObject.layer == 11) // robot drone
                 {
-                    collid[i].gameObject.GetComponent<DroneAIStateMachine>().enabled = false;
-                    collid[i].gameObject.GetComponent<DroneMovement>().enabled = false;
-                    collid[i].gameObject.GetComponent<Collider>().enabled = false;
-                    collid[i].gameObject.GetComponentInChildren<ParticleSystem>().Play();
+                    colliders[i].gameObject.GetComponent<DroneAIStateMachine>().enabled = false;
+                    colliders[i].gameObject.GetComponent<DroneMovement>().enabled = false;
+                    colliders[i].gameObject.GetComponent<Collider>().enabled = false;
+                    colliders[i].gameObject.GetComponentInChildren<ParticleSystem>().Play();
 
-                    SkinnedMeshRenderer[] speMesh = collid[i].gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
+                    SkinnedMeshRenderer[] droneMeshes = colliders[i].gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
 
                     // Expects at least four SkinnedMeshRenderers under the drone. Fewer throws
                     // IndexOutOfRangeException.
-                    speMesh[0].enabled = false;
-                    speMesh[1].enabled = false;
-                    speMesh[2].enabled = false;
-                    speMesh[3].enabled = false;
+                    droneMeshes[0].enabled = false;
+                    droneMeshes[1].enabled = false;
+                    droneMeshes[2].enabled = false;
+                    droneMeshes[3].enabled = false;
 
                     enemyCount.AddValue();
                     hitSpark.Play();
                     enemyDeathSound.Play();
                 }
 
-                Debug.Log(collid[i]);
+                Debug.Log(colliders[i]);
             }
         }
 
