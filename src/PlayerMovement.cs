@@ -103,7 +103,7 @@ public class PlayerMovement : MonoBehaviour
 
     private void DeltaMovement()
     {
-        _currentPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        _currentPos = transform.position;
         // On the first frame _lastPos is the origin, so the distance from the origin is counted
         // once.
         _travelledDistance += Vector3.Distance(_lastPos, _currentPos);

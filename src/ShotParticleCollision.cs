@@ -10,7 +10,7 @@ public class ShotParticleCollision : MonoBehaviour
     /// </summary>
     private void OnParticleCollision(GameObject other)
     {
-        if (other.gameObject.layer == 6)
+        if (other.layer == 6)
         {
             spawnController.Respawn(); // on particulecollision we apply the player respawn
         }
